@@ -12,9 +12,7 @@ public class ObjectsDestroyWhenSaved : MonoBehaviour {
 
 	void Update () 
 	{
-		 // Compares distances from the world origin rather than the distance between the two
-		 // objects.
-		 if(target.transform.position.magnitude - transform.position.magnitude < 25 && target.GetComponent<HorseController>().count > 0)
+		 if(Vector3.Distance(target.transform.position, transform.position) < 25 && target.GetComponent<HorseController>().count > 0)
 		{
 			Destroy (gameObject);
 		}

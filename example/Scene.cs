@@ -148,7 +148,7 @@ public class Scene
 		a.remainigObst = new[] { swinger };
 		a.sliderParents = new[] { Hidden("MagnetBarFrame"), Hidden("BoostBarFrame"), Hidden("MultiplierBarFrame") };
 		a.HorsePos = horsePos;
-		a.explosion = Engine.Prefab(Make("Explosion"));
+		a.explosion = Engine.Prefab(Make("Explosion", tag: "Explosion"));
 		a.dashParticle = Hidden("DashParticle");
 		a.boostParticle = Hidden("BoostParticle");
 		a.magnetParticle = Hidden("MagnetParticle");

@@ -22,6 +22,7 @@ namespace UnityEngine
 			destroys.Clear();
 			Time.Reset();
 			Input.Reset();
+			Application.quit = false;
 			Random.generator = new System.Random(0);
 		}
 
@@ -154,7 +155,7 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static string openedURL { get; private set; }
-		public static bool quit { get; private set; }
+		public static bool quit { get; internal set; }
 
 		public static void OpenURL(string url)
 		{

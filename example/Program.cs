@@ -18,8 +18,9 @@ public static class Program
 			if (words.Length == 0) continue;
 			try {
 				Console.WriteLine(Run(scene, words) ?? scene.Screen());
-			} catch (FormatException) {
-				Console.WriteLine("not a number in: " + line);
+			} catch (Exception e) {
+				// As Unity's console would, a script's exception is shown and the game goes on.
+				Console.WriteLine("error: " + e.Message);
 			}
 		}
 	}

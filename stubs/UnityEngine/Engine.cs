@@ -70,7 +70,7 @@ namespace UnityEngine
 		// The enabled behaviours of the active objects, read afresh for each call.
 		static IEnumerable<MonoBehaviour> Live()
 		{
-			return scene.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList().Where(b => g.activeSelf && b.enabled && !b.destroyed));
+			return scene.ToList().SelectMany(g => g.components.OfType<MonoBehaviour>().ToList().Where(b => g.activeSelf && b.enabled));
 		}
 
 		static void Call(MonoBehaviour target, string message, object argument = null)

@@ -59,7 +59,7 @@ public class Scene
 		var s = new Scene();
 		var horsePos = Make("HorsePos");
 		s.horse = Make("Horse", tag: "Player");
-		var body = s.horse.AddComponent<Rigidbody>();
+		s.horse.AddComponent<Rigidbody>();
 		s.horse.AddComponent<Collider>();
 		s.horse.AddComponent<AudioSource>();
 		s.controller = s.horse.AddComponent<HorseController>();

@@ -23,7 +23,7 @@ namespace UnityEngine
 		{
 			var to = target - current;
 			float distance = to.magnitude;
-			return distance <= maxDistanceDelta || distance == 0f ? target : current + to * (maxDistanceDelta / distance);
+			return distance <= maxDistanceDelta ? target : current + to * (maxDistanceDelta / distance);
 		}
 	}
 

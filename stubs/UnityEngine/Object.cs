@@ -68,7 +68,7 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public T GetComponent<T>() { return gameObject.GetComponent<T>(); }
 
-		internal virtual Component CopyTo(GameObject owner)
+		internal Component CopyTo(GameObject owner)
 		{
 			var c = (Component)MemberwiseClone();
 			c.gameObject = owner;

@@ -82,9 +82,9 @@ public class HorseController : MonoBehaviour {
 		}
 		ScoreMultipleText.text = scoremultiple.ToString () + "x";
 		if (!dead) {
-			// Adds scoremultiple every frame, not per second; the text refreshes only every
-			// ScoreTimeRate seconds.
-			score = score + scoremultiple ;
+			// Adds scoremultiple every running frame (none while paused), not per second; the text
+			// refreshes only every ScoreTimeRate seconds.
+			score = score + scoremultiple * Time.timeScale;
 			if (ScoreNextTime < Time.time) {
 				scoretext.text = ((int)score).ToString ();
 				ScoreNextTime = Time.time + ScoreTimeRate;

@@ -23,7 +23,7 @@ public class SW : MonoBehaviour
 	private Vector2 lastPosition; // touch position when fingers goes down
 
 
-	void FixedUpdate ()
+	void Update ()
 	{
 		if (Input.touchCount == 0) {
 			
@@ -34,7 +34,7 @@ public class SW : MonoBehaviour
 		if (Input.GetTouch (0).deltaPosition.sqrMagnitude != 0) { 
 			
 			// The first moving sample only records the start point; the direction is judged on the
-			// next FixedUpdate.
+			// next Update.
 			if (!swiping) {   
 				
 				swiping = true;
@@ -43,7 +43,7 @@ public class SW : MonoBehaviour
 				return;
 			}
 			
-			// this is the second FixedUpdate call while swiping, we check the finger movement and raise swipe event
+			// this is the second Update call while swiping, we check the finger movement and raise swipe event
 			if (!eventSent && Swipe != null) { 
 				
 				Vector2 delta = Input.GetTouch (0).position - lastPosition; // direction of finger movement

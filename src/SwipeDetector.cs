@@ -16,7 +16,7 @@ public class SwipeDetector : MonoBehaviour {
 	public float DashTimeRate;
 	public Animation anim;
 
-	void FixedUpdate () {
+	void Update () {
 		// dash ends DashTimeRate seconds after dashMethod; with DashTimeRate 2 at time 10 it
 		// clears after 12.
 		if(DashNextTime < Time.time){
@@ -44,7 +44,7 @@ public class SwipeDetector : MonoBehaviour {
 				break;
 
 			case TouchPhase.Stationary:
-				// Restarted each stationary step; dashMethod acts only once up has been set by a
+				// Restarted each stationary frame; dashMethod acts only once up has been set by a
 				// touch ending, so one dash per lift.
 				StartCoroutine(MyMethod());
 				break;

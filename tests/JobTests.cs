@@ -79,6 +79,13 @@ public class JobTests
 		scene.Touch(TouchPhase.Began, 0, 0, 1);
 		scene.Touch(TouchPhase.Ended, 0, 100, 1);
 		Assert.Equal(0f, body.velocity.y);
+		// A finger put down while paused (as on Resume) starts the swipe: lifting it lower is no jump.
+		scene.Hit("Ground");
+		scene.Click("Pause");
+		scene.Touch(TouchPhase.Began, 0, 300, 1);
+		scene.Click("Resume");
+		scene.Touch(TouchPhase.Ended, 0, 250, 1);
+		Assert.Equal(0f, body.velocity.y);
 	}
 
 	[Fact]
@@ -265,6 +272,8 @@ public class JobTests
 		scene.Click("Resume");
 		Assert.False(menu.pauseImage.activeSelf);
 		Assert.True(scene.horse.transform.position.x < position.x);
+		scene.Wait(0.1f);
+		Assert.Equal((int.Parse(score) + 12).ToString(), horse.scoretext.text);
 		scene.Hit("Obstacle");
 		scene.Click("Pause");
 		Assert.False(menu.pauseImage.activeSelf);
@@ -389,10 +398,16 @@ public class JobTests
 			scene.Touch(TouchPhase.Moved, 10, 0, 1);
 			scene.Touch(TouchPhase.Moved, 20, 100, 1);
 			scene.Touch(TouchPhase.Moved, 20, 200, 1);
+			scene.Touch(TouchPhase.Ended, 20, 200, 1);
+			// Touches are read each frame, also while paused.
+			scene.Click("Pause");
+			scene.Touch(TouchPhase.Began, 0, 0, 1);
+			scene.Touch(TouchPhase.Moved, 100, 0, 1);
+			scene.Touch(TouchPhase.Moved, 200, 0, 1);
 		} finally {
 			SW.Swipe -= record;
 		}
-		Assert.Equal(new[] { SW.SwipeDirection.Up }, swipes);
+		Assert.Equal(new[] { SW.SwipeDirection.Up, SW.SwipeDirection.Right }, swipes);
 	}
 
 	[Fact]

@@ -97,7 +97,7 @@ public class HorseController : MonoBehaviour {
 	/// <summary>
 	/// After four seconds, shows game over unless saveme ran; otherwise clears saved.
 	/// </summary>
-	IEnumerator MyMethod () {
+	IEnumerator GameOverUnlessSaved () {
 		yield return new WaitForSeconds (4f);
 		if (!saved && dead) {
 			savemeCount = 1;
@@ -118,7 +118,7 @@ public class HorseController : MonoBehaviour {
 			count = 4;
 			saved = true;
 			savemeButton.SetActive (false);
-			StopCoroutine (MyMethod ());
+			StopCoroutine (GameOverUnlessSaved ());
 		}
 	}
 	void FixedUpdate () {
@@ -179,14 +179,14 @@ public class HorseController : MonoBehaviour {
 			if (!dead) {
 				dead = true;
 				transform.position = new Vector3 (transform.position.x - 0.5f, transform.position.y, 0);
-				StartCoroutine (MyMethod ());
+				StartCoroutine (GameOverUnlessSaved ());
 				savemeButton.SetActive (true);
 			}
 		}
 		if (other.gameObject.tag == "Down") {
 			dead = true;
 			transform.position = new Vector3 (transform.position.x - 1f, 1f, 0);
-			StartCoroutine (MyMethod ());
+			StartCoroutine (GameOverUnlessSaved ());
 			savemeButton.SetActive (true);
 		}
 	}

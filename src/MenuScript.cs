@@ -28,7 +28,7 @@ public class MenuScript : MonoBehaviour {
 	/// Sound state mirrored from PlayerPrefs "sound": 0 means audio on, 1 means audio paused; also
 	/// the index into soundsTex.
 	/// </summary>
-	private int j = 0;
+	private int soundState = 0;
 	
 
 	public void RateThis()
@@ -80,12 +80,12 @@ public class MenuScript : MonoBehaviour {
 			soundButtons [0].image.sprite = soundsTex [0];
 			soundButtons [1].image.sprite = soundsTex [0];
 			AudioListener.pause = false;
-			j = 0;
+			soundState = 0;
 		} else {
 			soundButtons [0].image.sprite = soundsTex [1];
 			soundButtons [1].image.sprite = soundsTex [1];
 			AudioListener.pause = true;
-			j = 1;
+			soundState = 1;
 		}
 
 		// Stored duration levels default to 5 and go up by one per upgrade, so a fresh install
@@ -108,24 +108,24 @@ public class MenuScript : MonoBehaviour {
 	/// each level adds 0.2, level 10 shows "full". Any other stored value leaves the bar and price
 	/// as set in the scene.
 	/// </summary>
-	void GettingValues(int p,string str)
+	void GettingValues(int p,string key)
 	{		
-		if (PlayerPrefs.GetInt (str, 5) == 5) {
+		if (PlayerPrefs.GetInt (key, 5) == 5) {
 			UpgradeBars [p].fillAmount = 0f;
 			RequiredHearts [p].text = "500";
-		} else if (PlayerPrefs.GetInt (str, 5) == 6) {
+		} else if (PlayerPrefs.GetInt (key, 5) == 6) {
 			UpgradeBars [p].fillAmount = 0.2f;
 			RequiredHearts [p].text = "1000";
-		} else if (PlayerPrefs.GetInt (str, 5) == 7) {
+		} else if (PlayerPrefs.GetInt (key, 5) == 7) {
 			UpgradeBars [p].fillAmount = 0.4f;
 			RequiredHearts [p].text = "3000";
-		} else if (PlayerPrefs.GetInt (str, 5) == 8) {
+		} else if (PlayerPrefs.GetInt (key, 5) == 8) {
 			UpgradeBars [p].fillAmount = 0.6f;
 			RequiredHearts [p].text = "5000";
-		} else if (PlayerPrefs.GetInt (str, 5) == 9) {
+		} else if (PlayerPrefs.GetInt (key, 5) == 9) {
 			UpgradeBars [p].fillAmount = 0.8f;
 			RequiredHearts [p].text = "10000";
-		} else if (PlayerPrefs.GetInt (str, 5) == 10) {
+		} else if (PlayerPrefs.GetInt (key, 5) == 10) {
 			UpgradeBars [p].fillAmount = 1;
 			RequiredHearts [p].text = "full";
 		} else {
@@ -202,23 +202,23 @@ public class MenuScript : MonoBehaviour {
 	/// </summary>
 	public void Sound()
 	{
-		if (j == 0) {
-			j = 1;
+		if (soundState == 0) {
+			soundState = 1;
 			AudioListener.pause = true;
 		}  else {
-			j = 0;
+			soundState = 0;
 			AudioListener.pause = false;
 		}
-		PlayerPrefs.SetInt ("sound", j);
-		soundButtons [0].image.sprite = soundsTex [j];
-		soundButtons [1].image.sprite = soundsTex [j];
+		PlayerPrefs.SetInt ("sound", soundState);
+		soundButtons [0].image.sprite = soundsTex [soundState];
+		soundButtons [1].image.sprite = soundsTex [soundState];
 	}
 	public void Pause()
 	{
 		// Pause is ignored while the save-me button is showing.
 		if (!gamePlay [0].GetComponent<HorseController> ().savemeButton.activeSelf) {
 			Time.timeScale = 0;
-			PlayerPrefs.SetInt ("sound", j);
+			PlayerPrefs.SetInt ("sound", soundState);
 			pauseImage.SetActive (true);
 		}
 	}

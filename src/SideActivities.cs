@@ -43,7 +43,7 @@ public class SideActivities : MonoBehaviour {
 	public Image BoostSlider;
 	public Image ScoreMultiplierSlider;
 
-	private SwipeDetector hcontrol;
+	private SwipeDetector swipeDetector;
 	private float BoostnextTime;
 	private float MagnetnextTime;
 
@@ -51,7 +51,7 @@ public class SideActivities : MonoBehaviour {
 
 	void Start () {
 	
-		hcontrol = GetComponent<SwipeDetector>();
+		swipeDetector = GetComponent<SwipeDetector>();
 	}
 
 	
@@ -86,7 +86,7 @@ public class SideActivities : MonoBehaviour {
 
 		// The boost ends only when its time is up and no dash is under way, since dash also relies
 		// on obstacles being triggers.
-		if (BoostnextTime < Time.time && !hcontrol.dash) {
+		if (BoostnextTime < Time.time && !swipeDetector.dash) {
 			transparent [0].SetActive (false);
 			transparent [1].SetActive (false);
 			boostParticle.SetActive (false);
@@ -124,7 +124,7 @@ public class SideActivities : MonoBehaviour {
 				}
 			
 		}
-		if (hcontrol.dash) { 
+		if (swipeDetector.dash) { 
 			settingGameObjectstrue ();
 			dashParticle.SetActive(true);
 		} else {

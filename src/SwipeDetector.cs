@@ -46,7 +46,7 @@ public class SwipeDetector : MonoBehaviour {
 			case TouchPhase.Stationary:
 				// Restarted each stationary frame; dashMethod acts only once up has been set by a
 				// touch ending, so one dash per lift.
-				StartCoroutine(MyMethod());
+				StartCoroutine(DashIfTouchHeld());
 				break;
 
 
@@ -80,7 +80,7 @@ public class SwipeDetector : MonoBehaviour {
 		}
 		}
 
-	IEnumerator MyMethod()
+	IEnumerator DashIfTouchHeld()
 	{
 		yield return new WaitForSeconds(0.04f);
 		if (Input.touchCount > 0) {

@@ -26,7 +26,7 @@ public class JobTests
 	static int Live(GameObject[] objects) { return objects.Count(o => o != null); }
 
 	[Fact]
-	public void J1_PlayGameStartsARun()
+	public void PlayGameStartsARun()
 	{
 		scene.horse.transform.position = new Vector3(5, 0, 0);
 		scene.Click("PlayGame");
@@ -41,7 +41,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J2_RunsAndSteersWithinTheTrack()
+	public void RunsAndSteersWithinTheTrack()
 	{
 		scene.Click("PlayGame");
 		scene.Wait(1);
@@ -60,7 +60,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J3_JumpsOncePerLanding()
+	public void JumpsOncePerLanding()
 	{
 		scene.Click("PlayGame");
 		var body = scene.horse.GetComponent<Rigidbody>();
@@ -89,7 +89,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J4_ScoreRisesByTheMultiplierEachFrame()
+	public void ScoreRisesByTheMultiplierEachFrame()
 	{
 		scene.Click("PlayGame");
 		Assert.Equal("2", horse.scoretext.text);
@@ -107,7 +107,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J5_HeartsAndLivesAreCollected()
+	public void HeartsAndLivesAreCollected()
 	{
 		scene.Click("PlayGame");
 		var heart = GameObject.FindGameObjectWithTag("Coin");
@@ -122,7 +122,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J6_CrashOffersSaveMeThenGameOver()
+	public void CrashOffersSaveMeThenGameOver()
 	{
 		scene.Click("PlayGame");
 		float x = scene.horse.transform.position.x;
@@ -143,7 +143,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J7_SaveMeCountsDownAndClearsNearObstacles()
+	public void SaveMeCountsDownAndClearsNearObstacles()
 	{
 		scene.Click("PlayGame");
 		scene.Hit("Obstacle");
@@ -167,7 +167,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J8_DashSmashesObstacles()
+	public void DashSmashesObstacles()
 	{
 		scene.Click("PlayGame");
 		scene.Touch(TouchPhase.Ended, 0, 0, 1);
@@ -187,7 +187,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J9_MagnetPullsNearHearts()
+	public void MagnetPullsNearHearts()
 	{
 		scene.Click("PlayGame");
 		var heart = side.instance1[0];
@@ -206,7 +206,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J10_BoostSpeedsUpAndPassesObstaclesUntilItEnds()
+	public void BoostSpeedsUpAndPassesObstaclesUntilItEnds()
 	{
 		scene.Click("PlayGame");
 		scene.Hit("Boost");
@@ -223,7 +223,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J11_MultiplierTriplesUntilItsBarEmpties()
+	public void MultiplierTriplesUntilItsBarEmpties()
 	{
 		scene.Click("PlayGame");
 		scene.Hit("ScoreMultiplier");
@@ -238,7 +238,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J12_TracksLeapFrog()
+	public void TracksLeapFrog()
 	{
 		scene.Click("PlayGame");
 		var heart = side.instance2[0];
@@ -257,7 +257,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J13_PauseStopsTimeUnlessSaveMeShows()
+	public void PauseStopsTimeUnlessSaveMeShows()
 	{
 		scene.Click("PlayGame");
 		scene.Click("Pause");
@@ -281,7 +281,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J14_RetryBanksAndRespawns()
+	public void RetryBanksAndRespawns()
 	{
 		scene.Click("PlayGame");
 		scene.Hit("Coin");
@@ -299,7 +299,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J15_HomeReturnsToTheMenuAndQuitsFromIt()
+	public void HomeReturnsToTheMenuAndQuitsFromIt()
 	{
 		scene.Click("PlayGame");
 		scene.Hit("Coin");
@@ -316,7 +316,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J16_ShopSellsUpgradesThatLast()
+	public void ShopSellsUpgradesThatLast()
 	{
 		PlayerPrefs.SetInt("loveC", 19499);
 		scene.Click("Shop");
@@ -351,7 +351,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J17_SoundChoiceIsKept()
+	public void SoundChoiceIsKept()
 	{
 		scene.Click("Sound");
 		Assert.True(AudioListener.pause);
@@ -364,7 +364,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J18_MoreGamesPanelAndStorePages()
+	public void MoreGamesPanelAndStorePages()
 	{
 		scene.Click("MoreGames");
 		Assert.True(menu.moreapps.activeSelf);
@@ -381,14 +381,14 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J19_MouseShowsAnInterstitial()
+	public void MouseShowsAnInterstitial()
 	{
 		scene.Click("mouse");
 		Assert.Equal(1, scene.adload.ad.interstitialsShown);
 	}
 
 	[Fact]
-	public void J20_OneSwipeEventPerSwipe()
+	public void OneSwipeEventPerSwipe()
 	{
 		var swipes = new List<SW.SwipeDirection>();
 		System.Action<SW.SwipeDirection> record = swipes.Add;
@@ -411,7 +411,7 @@ public class JobTests
 	}
 
 	[Fact]
-	public void J21_ThingsSpinSwingAndCycle()
+	public void ThingsSpinSwingAndCycle()
 	{
 		var rotator = scene.rotator;
 		Assert.Same(rotator.waypoints[1].transform, rotator.target);
